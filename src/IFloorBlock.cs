@@ -1,0 +1,5 @@
+/// <summary>
+/// A block that the player can interact with.
+/// </summary>
+public interface IFloorBlock {
+}
