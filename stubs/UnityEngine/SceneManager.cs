@@ -32,7 +32,7 @@ namespace UnityEngine.SceneManagement
       started.Clear();
       activeSceneName = sceneName;
       builders[sceneName]();
-      var behaviours = ActiveBehaviours();
+      var behaviours = Object.FindObjectsOfType<MonoBehaviour>();
       foreach (var behaviour in behaviours)
         Send(behaviour, "Awake");
       foreach (var behaviour in behaviours)
@@ -46,7 +46,7 @@ namespace UnityEngine.SceneManagement
     {
       Time.deltaTime = deltaTime;
       inFrame = true;
-      foreach (var behaviour in ActiveBehaviours().Where(b => b.gameObject.activeInHierarchy))
+      foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.gameObject.activeInHierarchy))
       {
         Start(behaviour);
         Send(behaviour, "Update");
@@ -59,8 +59,6 @@ namespace UnityEngine.SceneManagement
         LoadScene(sceneName);
       }
     }
-
-    private static List<MonoBehaviour> ActiveBehaviours() => Object.FindObjectsOfType<MonoBehaviour>().ToList();
 
     private static void Start(MonoBehaviour behaviour)
     {
