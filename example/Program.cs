@@ -154,8 +154,9 @@ public static class Program
 
   private static void BuildGame()
   {
-    // The HUD comes before Level: the bars subscribe in Start, and Level.Start raises both events.
+    // The bullets bar subscribes in Start before Level.Start sets the bullets; the enemy bar starts after Level.
     var bulletsBar = Make("BulletsBar");
+    var level = Make("Level").AddComponent<Level>();
     var enemyBar = Make("EnemyBar");
     var lifeBar = Make("LifeBar");
     var clock = Make("Clock");
@@ -176,7 +177,6 @@ public static class Program
     var cells = new[] { Make("FloorCell", prefabs).transform, Box(Make("WallCell", prefabs, ObstacleLayer), Vector3.up, wall), Box(Make("WindowCell", prefabs, ObstacleLayer), Vector3.up, wall) };
     var enemy = Box(Make("Enemy", prefabs), Vector3.zero, new Vector3(1, 1, 1));
     enemy.gameObject.AddComponent<EnemyGameObject>();
-    var level = Make("Level").AddComponent<Level>();
 
     var playerObject = Set(player.AddComponent<PlayerGameObject>(), ("gameInput", gameInput), ("level", level), ("mainCamera", camera.AddComponent<Camera>()),
       ("obstacleLayerMask", (LayerMask)(1 << ObstacleLayer)), ("groundLayerMask", (LayerMask)(1 << GroundLayer)));

@@ -48,8 +48,8 @@ public class Level : MonoBehaviour
     gamePlayingTimer = gameField.Map.LevelTime;
     SpawnFloorBlocks(0f,0f,2);
     playerShooter.SetBullets(gameField.Map.Bullets);
-    // Raises the initial zero count; this throws if nobody has subscribed yet.
-    OnEnemyKilled(this,new OnEnemyKilledEventArgs {KilledEnemies = 0});
+    // Raises the initial zero count to whoever has subscribed yet.
+    OnEnemyKilled?.Invoke(this,new OnEnemyKilledEventArgs {KilledEnemies = 0});
   }
 
   private void Update()
