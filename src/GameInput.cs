@@ -20,6 +20,12 @@ public class GameInput : MonoBehaviour
     playerInputActions.Player.Interact.performed += Interact_performed;
   }
 
+  private void OnDestroy()
+  {
+    playerInputActions.Player.Interact.performed -= Interact_performed;
+    playerInputActions.Player.Disable();
+  }
+
   private void Interact_performed(InputAction.CallbackContext obj)
   {
     if (OnInteractAction != null)

@@ -18,6 +18,7 @@ public class PlayerInputActions
     public InputAction Look => m_Wrapper.m_Player_Look;
     public InputAction Interact => m_Wrapper.m_Player_Interact;
     public void Enable() { Move.Enable(); Look.Enable(); Interact.Enable(); }
+    public void Disable() { Move.Disable(); Look.Disable(); Interact.Disable(); }
   }
   public PlayerActions Player => new PlayerActions(this);
 }

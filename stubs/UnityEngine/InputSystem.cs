@@ -20,6 +20,8 @@ namespace UnityEngine.InputSystem
 
     public void Enable() => enabled = true;
 
+    public void Disable() => enabled = false;
+
     /// <summary>
     /// The value that the device set on the binding, or default while disabled.
     /// </summary>

@@ -28,6 +28,8 @@ namespace UnityEngine.SceneManagement
         pendingScene = sceneName;
         return;
       }
+      foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>())
+        Send(behaviour, "OnDestroy");
       objects = new List<GameObject>();
       started.Clear();
       activeSceneName = sceneName;
