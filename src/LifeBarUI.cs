@@ -14,7 +14,7 @@ public class LifeBarUI : MonoBehaviour {
 
     private void Shooter_OnLifeChange(object sender, Shooter.OnLifeChangeEventArgs e) {
         // fillAmount is clamped by Unity to 0..1.
-        lifeImage.fillAmount = e.LifeNormilized;
+        lifeImage.fillAmount = e.LifeNormalized;
     }
 
 }

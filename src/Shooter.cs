@@ -11,7 +11,7 @@ public class Shooter : MonoBehaviour, IShooter
   }
   public class OnLifeChangeEventArgs : System.EventArgs
   {
-    public float LifeNormilized;
+    public float LifeNormalized;
   }
   public event System.EventHandler<OnBulletsChangeEventArgs> OnBulletsChange;
   public event System.EventHandler<OnLifeChangeEventArgs> OnLifeChange;
@@ -46,6 +46,6 @@ public class Shooter : MonoBehaviour, IShooter
 
   private void LifeChanged()
   {
-    OnLifeChange?.Invoke(this, new OnLifeChangeEventArgs { LifeNormilized = (float)life / maxLife });
+    OnLifeChange?.Invoke(this, new OnLifeChangeEventArgs { LifeNormalized = (float)life / maxLife });
   }
 }
